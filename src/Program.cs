@@ -61,7 +61,7 @@ namespace CSharp_MeshfileCreator {
 
                 // An existing meshfile.txt is overwritten; AutoFlush pushes each line to disk
                 // because the writer is never closed.
-                StreamWriter sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"\meshfile.txt");
+                StreamWriter sw = new StreamWriter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "meshfile.txt"));
                 sw.AutoFlush = true;
 
                 foreach (FileInfo MyFileInfo in MyFiles) {
