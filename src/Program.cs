@@ -60,8 +60,8 @@ namespace CSharp_MeshfileCreator {
                 int filecount = 0;
 
                 // An existing meshfile.txt is overwritten; AutoFlush pushes each line to disk
-                // because the writer is never closed.
-                StreamWriter sw = new StreamWriter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "meshfile.txt"));
+                // and the writer is closed when this block ends, also on a failure.
+                using StreamWriter sw = new StreamWriter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "meshfile.txt"));
                 sw.AutoFlush = true;
 
                 foreach (FileInfo MyFileInfo in MyFiles) {
