@@ -68,12 +68,12 @@ namespace CSharp_MeshfileCreator {
 
                     Console.WriteLine(filecount + ": " + MyFileInfo.Name);
                     // Each entry is a "[mesh]" header, the file name, then a blank line, e.g.
-                    // "[mesh]", "tree.o3d", "".
+                    // "[mesh]", "tree.o3d", "", and "sub\car.o3d" for a file in a subfolder.
                     sw.WriteLine("[mesh]");
                     if(usedirectoryname)
                         sw.WriteLine(MyDirectory.Name + "\\" + MyFileInfo.Name);
                     else
-                        sw.WriteLine(MyFileInfo.Name);
+                        sw.WriteLine(Path.GetRelativePath(MyDirectory.FullName, MyFileInfo.FullName).Replace(Path.DirectorySeparatorChar, '\\'));
                     sw.WriteLine();
                     filecount++;
 

@@ -45,9 +45,9 @@ namespace CSharp_MeshfileCreator.Tests {
         }
 
         [Fact]
-        public void Option2ListsSubfolderFileByName() {
+        public void Option2ListsSubfolderFileWithItsFolder() {
             (string screen, string meshfile) = Run("2 ");
-            Assert.Contains("[mesh]\ncar.o3d\n\n", meshfile);
+            Assert.Contains("[mesh]\nsub\\car.o3d\n\n", meshfile);
             Assert.Contains("Done! 3 in 'meshfile.txt'", screen);
         }
 
